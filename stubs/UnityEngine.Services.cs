@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             try
             {
-                return await (await request).Content.ReadAsStringAsync();
+                return await (await request.ConfigureAwait(false)).Content.ReadAsStringAsync().ConfigureAwait(false);
             }
             catch (HttpRequestException)
             {
