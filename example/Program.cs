@@ -6,10 +6,8 @@ using UnityEngine;
 using Rooster;
 using Object = UnityEngine.Object;
 
-/// <summary>
-/// The engine's part: builds the scene in code, as a Unity scene would hold it, and runs its frames,
-/// reporting the contacts that Unity's physics would find.
-/// </summary>
+// The engine's part: it builds the scene in code, as a Unity scene would hold it, runs its frames and
+// reports the contacts that Unity's physics would find.
 public static class Program
 {
     public const float FrameTime = 0.02f;
@@ -21,14 +19,13 @@ public static class Program
         BuildGame();
         BuildRooster("http://127.0.0.1:8787");
         var gps = Make("GPS", 0, 0).AddComponent<GPSManager>();
-        gps.IsActive = true;
-        gps.AuthenticateNow = true;
+        gps.IsActive = gps.AuthenticateNow = true;
         gps.LeaderBoards = new List<string> { "easy", "medium", "hard" };
 
         var ads = SingletonGame<RoosterAdManager>.Instance;
         RunUntil(() => ads.gameList != null && ads.gameInfo != null);
         Console.WriteLine("Ads: " + string.Join(", ", ads.gameList.Select(g => g.id)) + "; the slot shows " + Object.FindObjectOfType<ItemAd>().gameAd.id);
-        Console.WriteLine("Update popup shown: " + SingletonGame<RoosterPopupUpdate>.Instance.panel.activeSelf + ", server version " + ads.gameInfo.gameConfig.version);
+        Console.WriteLine("Update popup shown: " + SingletonGame<RoosterPopupUpdate>.Instance.panel.activeSelf);
         ads.ShowGooglePlus();
 
         var ball = Object.FindObjectOfType<Ball>().gameObject;
@@ -53,37 +50,25 @@ public static class Program
         for (var brick = Object.FindObjectOfType<Brick>(); brick != null; brick = Object.FindObjectOfType<Brick>())
         {
             Host.Contact(ball, brick.gameObject);
-            Console.WriteLine("Brick at x " + brick.transform.position.x + ": " + (brick ? brick.GetComponent<tk2dSprite>().spriteName : "broken"));
+            Console.WriteLine("Brick: " + (brick ? brick.GetComponent<tk2dSprite>().spriteName : "broken"));
             Run(0.5f);
         }
-        Console.WriteLine("Level cleared, bricks broken " + SingletonGame<GameManager>.Instance.brokenBricks + ", max level " + GameSharePref.GetMaxLevel());
+        Console.WriteLine("Level cleared, max level " + GameSharePref.GetMaxLevel());
 
+        var paddle = SingletonGame<Paddle>.Instance;
         foreach (var item in Object.FindObjectsOfType<BrickItem>())
         {
             Input.mousePosition = new Vector3(item.transform.position.x, 0, 0);
             RunUntil(() => !item.gameObject.activeSelf);
-            Console.WriteLine("Caught " + item.type + ": " + State());
+            Console.WriteLine("Caught " + item.type + ": coins " + paddle.coins + ", lives " + paddle.lives + ", width x" + paddle.transform.localScale.x
+                + ", shield " + paddle.shield.activeSelf + ", trails " + ball.GetComponent<Ball>().trails.Count(t => t.activeSelf)
+                + ", balls " + Object.FindObjectsOfType<Ball>().Length + ", bullets " + Object.FindObjectsOfType<Bullet>().Length);
         }
-        Run(3);
-        Console.WriteLine("Later: " + State());
-
         gps.PutScoreLeaderEasy(SingletonGame<GameManager>.Instance.brokenBricks * 100);
         gps.ShowLeaderBoardEasy();
     }
 
-    static string State()
-    {
-        var paddle = SingletonGame<Paddle>.Instance;
-        var balls = Object.FindObjectsOfType<Ball>();
-        return "coins " + paddle.coins + ", lives " + paddle.lives + ", width x" + paddle.transform.localScale.x
-            + ", shield " + paddle.shield.activeSelf + ", balls " + balls.Length + ", trails " + balls[0].trails.Count(t => t.activeSelf)
-            + ", bullets flying " + Object.FindObjectsOfType<Bullet>().Length;
-    }
-
-    /// <summary>
-    /// Runs frames for the time given; items that reach the paddle touch it, bullets that reach the
-    /// bound touch it.
-    /// </summary>
+    // Runs frames; items that reach the paddle and bullets that reach the bound touch it.
     public static void Run(float seconds)
     {
         for (float t = 0; t < seconds; t += FrameTime)
@@ -91,9 +76,9 @@ public static class Program
             Host.Frame(FrameTime);
             foreach (var item in Object.FindObjectsOfType<BrickItem>())
             {
-                var paddle = SingletonGame<Paddle>.Instance.transform.position;
-                if (item.transform.position.y <= paddle.y && Math.Abs(item.transform.position.x - paddle.x) < 1)
-                    Host.Contact(item.gameObject, SingletonGame<Paddle>.Instance.gameObject);
+                var paddle = SingletonGame<Paddle>.Instance.transform;
+                if (item.transform.position.y <= paddle.position.y && Math.Abs(item.transform.position.x - paddle.position.x) < 1)
+                    Host.Contact(item.gameObject, paddle.gameObject);
             }
             foreach (var bullet in Object.FindObjectsOfType<Bullet>())
             {

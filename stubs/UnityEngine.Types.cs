@@ -1,4 +1,4 @@
-// Stands in for the Unity engine (UnityEngine): vectors, transforms, 2D bodies and colliders, input, time, camera, logs, prefs, resources, audio.
+// Stands in for the Unity engine (UnityEngine): vectors, transforms, 2D physics types, input, time, logs, prefs, resources, audio.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,11 +56,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.0}, {1:0.0}, {2:0.0})", x, y, z);
-        }
     }
 
     public struct Quaternion
@@ -111,9 +106,6 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        /// <summary>
-        /// The active colliders whose position lies within the radius and whose layer is in the mask.
-        /// </summary>
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
         {
             return Object.FindObjectsOfType<Collider2D>().Where(c =>
@@ -232,9 +224,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>
-        /// Resources/path.txt or .json under the working folder as a TextAsset; null when missing.
-        /// </summary>
+        // Resources/path.txt or .json under the working folder; null when missing.
         public static Object Load(string path, Type systemTypeInstance)
         {
             foreach (var extension in new[] { ".txt", ".json" })

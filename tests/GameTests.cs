@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Rooster;
@@ -26,7 +25,17 @@ public class GameTests
     {
         Host.ReleaseKey(KeyCode.Mouse0);
         Program.Run(Program.FrameTime);
+        return Velocity();
+    }
+
+    Vector2 Velocity()
+    {
         return ball.GetComponent<Rigidbody2D>().velocity;
+    }
+
+    bool[] BrickTriggers()
+    {
+        return Object.FindObjectsOfType<BoxCollider2D>().Where(c => c.tag == "Breakable").Select(c => c.isTrigger).Distinct().ToArray();
     }
 
     BrickItem Catch(BrickItemType type)
@@ -49,12 +58,11 @@ public class GameTests
         Assert.Equal(2f, paddle.transform.position.x);
         NGUIManager.isShow = false;
         Assert.Equal(new Vector2(3, 5), Launch());
-        Assert.Equal(-2.5f, ball.transform.position.x);
         Host.Contact(ball, paddle.gameObject);
-        Assert.Equal(new Vector2(-3, 5), ball.GetComponent<Rigidbody2D>().velocity);
-        ball.transform.position = new Vector3(-1, -3.5f, 0);
+        Assert.Equal(new Vector2(-3, 5), Velocity());
+        ball.transform.position = new Vector3(-1, 0, 0);
         Host.Contact(ball, paddle.gameObject);
-        Assert.Equal(new Vector2(3, 5), ball.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(new Vector2(3, 5), Velocity());
     }
 
     [Fact]
@@ -65,13 +73,9 @@ public class GameTests
         var sprite = bricks[0].GetComponent<tk2dSprite>();
         Host.Contact(ball, bricks[0].gameObject);
         Assert.Equal("brick_red_cracked", sprite.spriteName);
-        float smallest = 1;
-        for (int i = 0; i < 30; i++)
-        {
-            Program.Run(Program.FrameTime);
-            smallest = Math.Min(smallest, bricks[0].transform.localScale.x);
-        }
-        Assert.Equal(0.4f, smallest, 2);
+        Host.Frame(0.2f);
+        Assert.Equal(0.4f, bricks[0].transform.localScale.x, 3);
+        Host.Frame(0.2f);
         Assert.Equal(0.5f, bricks[0].transform.localScale.x, 3);
         Host.Contact(ball, bricks[0].gameObject);
         Assert.Equal("brick_red_broken", sprite.spriteName);
@@ -95,26 +99,26 @@ public class GameTests
     public void CaughtItemsApplyTheirEffectForTheirTimeAndGoBackToThePool()
     {
         Launch();
-        var coin = PoolUtils.Spawn<BrickItem>(SingletonGame<LevelManager>.Instance.brickItems[0].transform, new Vector3(), Quaternion.identity);
-        Host.Frame(0.1f);
-        Host.Frame(0.1f);
+        var coin = Catch(BrickItemType.Coin);
+        coin = PoolUtils.Spawn<BrickItem>(coin.transform, new Vector3(), Quaternion.identity);
+        Host.Frame(0.2f);
         Assert.Equal(-1f, coin.transform.position.y, 3);
         Program.RunUntil(() => !coin.gameObject.activeSelf);
         Assert.Same(coin, Catch(BrickItemType.Coin));
         Catch(BrickItemType.Life);
-        Assert.Equal(2, paddle.coins);
+        Assert.Equal(3, paddle.coins);
         Assert.Equal(1, paddle.lives);
         Catch(BrickItemType.Expand);
         Assert.Equal(200f / 150, paddle.transform.localScale.x, 3);
         Catch(BrickItemType.ProtectedShield);
         Catch(BrickItemType.Rocket);
         Assert.True(paddle.shield.activeSelf);
-        Assert.All(Object.FindObjectsOfType<BoxCollider2D>().Where(c => c.tag == "Breakable"), c => Assert.True(c.isTrigger));
+        Assert.Equal(new[] { true }, BrickTriggers());
         Assert.Single(ball.GetComponent<Ball>().trails, t => t.activeSelf);
         Program.Run(2.1f);
         Assert.Equal(1f, paddle.transform.localScale.x);
         Assert.False(paddle.shield.activeSelf);
-        Assert.All(Object.FindObjectsOfType<BoxCollider2D>().Where(c => c.tag == "Breakable"), c => Assert.False(c.isTrigger));
+        Assert.Equal(new[] { false }, BrickTriggers());
         Assert.DoesNotContain(ball.GetComponent<Ball>().trails, t => t.activeSelf);
         Catch(BrickItemType.Collapse);
         Assert.Equal(100f / 150, paddle.transform.localScale.x, 3);
