@@ -92,13 +92,15 @@ public class Brick : MonoBehaviour {
     }
 
     /// <summary>
-    /// Skips the hit count, the sound and both manager counter updates that HandleHits performs.
+    /// Skips the hit count and the sound that HandleHits performs.
     /// </summary>
     public void DetroyDirect()
     {
         var prefab = SingletonGame<LevelManager>.Instance.GetBrickItem();
         var item = PoolUtils.Spawn<BrickItem>(prefab.transform, trans.position, Quaternion.identity);
+        SingletonGame<GameManager>.Instance.UpdateBrick();
         ExplosionEffect();
+        SingletonGame<LevelManager>.Instance.UpdateNumberBrick();
         Destroy(gameObject);
     }
 

@@ -173,7 +173,7 @@ public class GameTests
         Assert.Null(Object.FindObjectOfType<Bomb>());
         Assert.False(near);
         Assert.True(far && otherLayer && wall);
-        Assert.Equal(0, SingletonGame<GameManager>.Instance.brokenBricks);
+        Assert.Equal(1, SingletonGame<GameManager>.Instance.brokenBricks);
     }
 
     [Fact]
