@@ -3,12 +3,12 @@ using Rooster;
 
 public class Bomb : MonoBehaviour {
 
-    private tk2dSprite ballSprite;
+    private tk2dSprite bombSprite;
     private int index = 1;
 
     void Awake()
     {
-        ballSprite = GetComponent<tk2dSprite>();
+        bombSprite = GetComponent<tk2dSprite>();
     }
 
     public void BreakBomb()
@@ -16,7 +16,7 @@ public class Bomb : MonoBehaviour {
         int explosionIndex = Random.Range(1, 6);
         PoolUtils.Spawn<ExplosionAI>("[Explosion]Type" + explosionIndex, transform.position, Quaternion.identity);
 
-        // Every Brick within radius 1 on the "Brick" layer is destroyed through DetroyDirect.
+        // Every Brick within radius 1 on the "Brick" layer is destroyed through DestroyDirect.
         var overlaps = Physics2D.OverlapCircleAll(transform.position, 1f, 1 << LayerMask.NameToLayer("Brick"));
         if(overlaps.Length > 0)
         {
@@ -25,7 +25,7 @@ public class Bomb : MonoBehaviour {
                 // Overlapping colliders on that layer without a Brick component are left alone.
                 if(overlaps[i].GetComponent(typeof(Brick)))
                 {
-                    overlaps[i].GetComponent<Brick>().DetroyDirect();
+                    overlaps[i].GetComponent<Brick>().DestroyDirect();
                 }
             }
         }

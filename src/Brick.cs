@@ -94,7 +94,7 @@ public class Brick : MonoBehaviour {
     /// <summary>
     /// Skips the hit count and the sound that HandleHits performs.
     /// </summary>
-    public void DetroyDirect()
+    public void DestroyDirect()
     {
         var prefab = SingletonGame<LevelManager>.Instance.GetBrickItem();
         var item = PoolUtils.Spawn<BrickItem>(prefab.transform, trans.position, Quaternion.identity);
