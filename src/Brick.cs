@@ -61,7 +61,7 @@ public class Brick : MonoBehaviour {
         if (timesHits <= 0)
         {
             var prefab = SingletonGame<LevelManager>.Instance.GetBrickItem();
-            var item = PoolUtils.Spawn<BrickItem>(prefab.transform, trans.position, Quaternion.identity);
+            PoolUtils.Spawn<BrickItem>(prefab.transform, trans.position, Quaternion.identity);
             SingletonGame<GameManager>.Instance.UpdateBrick();
             ExplosionEffect();
             SingletonGame<LevelManager>.Instance.UpdateNumberBrick();
@@ -97,7 +97,7 @@ public class Brick : MonoBehaviour {
     public void DestroyDirect()
     {
         var prefab = SingletonGame<LevelManager>.Instance.GetBrickItem();
-        var item = PoolUtils.Spawn<BrickItem>(prefab.transform, trans.position, Quaternion.identity);
+        PoolUtils.Spawn<BrickItem>(prefab.transform, trans.position, Quaternion.identity);
         SingletonGame<GameManager>.Instance.UpdateBrick();
         ExplosionEffect();
         SingletonGame<LevelManager>.Instance.UpdateNumberBrick();

@@ -9,9 +9,8 @@ public class JsonUtils {
     /// </summary>
     public static T ParserDataFromTxtFile<T>(string from_file_txt)
     {
-        TextAsset text1 =  Resources.Load(from_file_txt, typeof(TextAsset)) as TextAsset;
-        T gold_data_out = JsonReader.Deserialize<T>(text1.text);
-        return gold_data_out;
+        TextAsset textAsset =  Resources.Load(from_file_txt, typeof(TextAsset)) as TextAsset;
+        return JsonReader.Deserialize<T>(textAsset.text);
     }
 
 
@@ -22,8 +21,7 @@ public class JsonUtils {
 
     public static T ParserDataFromJsonString<T>(string json)
     {
-        T types_data = JsonReader.Deserialize<T>(json);
-        return types_data;
+        return JsonReader.Deserialize<T>(json);
     }
 
     public static string ParserContentDataToText(string txtFile)
